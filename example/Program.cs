@@ -39,12 +39,13 @@ public static class Commands
         string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         string argument = words.Length > 1 ? words[1] : "";
         float number;
+        bool isNumber = float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number);
         switch (words.Length > 0 ? words[0] : "")
         {
             case "tap":
                 Host.Frame(Finger(TouchPhase.Began, 0f));
                 break;
-            case "wait" when float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number):
+            case "wait" when isNumber:
                 for (int i = 0; i < Mathf.RoundToInt(number / Time.fixedDeltaTime); i++)
                     Host.Frame();
                 break;
@@ -56,7 +57,7 @@ public static class Commands
                     target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
                 Host.Frame();
                 break;
-            case "drag" when float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number):
+            case "drag" when isNumber:
                 Host.Frame(Finger(TouchPhase.Began, 0f));
                 for (int i = 0; i < 5; i++)
                     Host.Frame(Finger(TouchPhase.Moved, number / 5f));

@@ -154,14 +154,12 @@ namespace UnityEngine
         {
             if (!go.live || building != null)
                 return;
-            foreach (Component component in go.components.ToArray())
-                if (component is MonoBehaviour script)
-                {
-                    if (active)
-                        Wake(script);
-                    else
+            if (active)
+                WakeObject(go);
+            else
+                foreach (Component component in go.components.ToArray())
+                    if (component is MonoBehaviour script)
                         Disable(script);
-                }
             for (int i = 0; i < go.transform.childCount; i++)
                 if (go.transform.GetChild(i).gameObject.activeSelf)
                     ActiveChanged(go.transform.GetChild(i).gameObject, active);
