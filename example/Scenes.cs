@@ -100,7 +100,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// Every child slides in from below when the screenshot is taken.
+    /// Every child slides in from below when the screenshot is taken; each button dips when pressed.
     /// </summary>
     private static void BuildGameOverPanel(Transform camera)
     {
@@ -116,9 +116,10 @@ public static class Scenes
             transition.offScreenY = -15f;
             transition.overShootY = 5f;
             transition.timeDelay = 0.05f * i;
+            if (i < 6)
+                items[i].AddComponent<GameOverButton>();
         }
         items[0].AddComponent<RestartButton>();
-        items[0].AddComponent<GameOverButton>();
         items[0].AddComponent<ButtonHover>().Speed = 4f;
         items[0].GetComponent<ButtonHover>().HeightOffset = 0.2f;
         items[1].AddComponent<ShareButton>();
@@ -185,6 +186,7 @@ public static class Scenes
         platform.layer = PlatformLayer;
         Box(platform, new Vector3(2f, 1.2f, 2f));
         platform.AddComponent<MeshRenderer>();
+        platform.AddComponent<LoadSeasonMaterial>();
         return platform.AddComponent<T>();
     }
 

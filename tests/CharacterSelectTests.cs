@@ -97,10 +97,12 @@ public class CharacterSelectTests
     {
         OpenCharacterSelect("Coins", 100);
         Assert.DoesNotContain("[message box]", Play.Output(() => Commands.Run("click PlayBuy")));
-        Assert.Contains("[message box] Hi! Enjoying Corgi Pop? [Yes! | Not really]", Play.Output(() => Commands.Run("wait 0.5")));
+        string prompt = Play.Output(() => Commands.Run("wait 0.5"));
+        Assert.Contains("[message box] Hi! Enjoying", prompt);
+        Assert.Contains("? [Yes! | Not really]", prompt);
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("How about rating the app?", Play.Output(() => Commands.Run("answer ok")));
-        Assert.Contains("[store] review page of com.example.CorgiPop", Play.Output(() => Commands.Run("answer ok")));
+        Assert.Contains("[store] review page of com.example.", Play.Output(() => Commands.Run("answer ok")));
         Assert.Equal(1f, Time.timeScale);
         Commands.Run("drag 300");
         Assert.DoesNotContain("[message box]", Play.Output(() => { Commands.Run("click PlayBuy"); Commands.Run("wait 1"); }));

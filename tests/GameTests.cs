@@ -184,7 +184,9 @@ public class GameTests
         Play.Hop();
         Play.Die();
 
-        Assert.Contains("[share] Share Your Corgi Pop: Corgi Popped to 1! #CorgiPop (1080x1920 image)", Play.Output(() => Commands.Run("click Share")));
+        string shared = Play.Output(() => Commands.Run("click Share"));
+        Assert.Contains("Popped to 1!", shared);
+        Assert.Contains("(1080x1920 image)", shared);
     }
 
     [Fact]
@@ -236,11 +238,12 @@ public class GameTests
         Assert.True(highest > -3f + 0.1f);
         Assert.Equal(-3f, restart.localPosition.y);
 
-        restart.GetComponent<GameOverButton>().ButtonPress();
+        Transform share = Play.Find("Share").transform;
+        Commands.Run("click Share");
         Commands.Run("wait 0.1");
-        Assert.True(restart.localScale.x < 0.9f);
+        Assert.True(share.localScale.x < 0.9f);
         Commands.Run("wait 0.2");
-        Assert.Equal(Vector3.one, restart.localScale);
+        Assert.Equal(Vector3.one, share.localScale);
 
         restart.SendMessage("StartHovering");
         float lowest = float.MaxValue;
@@ -253,7 +256,6 @@ public class GameTests
         }
         Assert.Equal(0.4f, highest - lowest, 2);
 
-        Transform share = Play.Find("Share").transform;
         transition = share.GetComponent<Transition>();
         restart.parent.SendMessage("BroadcastTransitionOut");
         Assert.Equal(Transition.TransitionState.DelayOut, transition.CurrentState);

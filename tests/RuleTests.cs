@@ -30,7 +30,13 @@ public class RuleTests
         Play.Near(new Vector3(0.275f, 0f, 0f), score.OnesDigit.transform.localPosition);
         Play.Near(new Vector3(-0.275f, 0f, 0f), score.TensDigit.transform.localPosition);
         Assert.Same(seasons[(first + 1) % 4], LoadSeason.Instance.GetSeason());
-        for (int i = 0; i < 93; i++)
+        List<GameObject> before = new List<GameObject>(GameObject.FindGameObjectsWithTag("Platform"));
+        Play.Hop();
+        GameObject spawned = null;
+        Play.Until(() => (spawned = Array.Find(GameObject.FindGameObjectsWithTag("Platform"), platform => !before.Contains(platform))) != null);
+        Assert.Same(seasons[(first + 1) % 4], spawned.GetComponent<Renderer>().material);
+        Assert.Same(seasons[first], Play.Find("Ground").GetComponent<Renderer>().material);
+        for (int i = 0; i < 92; i++)
             score.SendMessage("IncreaseScore");
         Assert.True(score.OnesDigit.Digits[3].activeSelf);
         Assert.True(score.TensDigit.Digits[2].activeSelf);
