@@ -53,6 +53,9 @@ public class CameraRotation : MonoBehaviour
 	{
 		// Find the difference between the two rotations.
 		Vector3 difference = destinationRotation - currentRotation;
+		// The platforms build the roll on the shown angles, which wrap into 0 to 360, so it takes
+		// the short way round.
+		difference.z = Mathf.DeltaAngle(currentRotation.z, destinationRotation.z);
 		
 		// Note: sqrMagnitude is better performance than Mathf.Abs().
 		if (difference.sqrMagnitude > 0.001f) 

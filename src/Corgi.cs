@@ -51,6 +51,9 @@ public class Corgi : MonoBehaviour
 	/// <value>Whether the corgi is can move or not.</value>
 	private bool isActive;
 
+	/// <value>Whether the corgi is in the air on a jump.</value>
+	private bool isJumping;
+
 	/// <summary>
 	/// Default action.
 	/// </summary>
@@ -117,11 +120,12 @@ public class Corgi : MonoBehaviour
 		//for all the touches - jump on any and all touches
 		for (int i = 0; i < Input.touches.Length; i++)
 		{
-			// Every touch that begins this frame calls CalculateJump, so two fingers landing
-			// together make two jump calls.
-			if(Input.touches[i].phase == TouchPhase.Began)
+			// The first touch that begins this frame jumps, unless the corgi is still in the air;
+			// the others are ignored, so one jump or miss runs at a time.
+			if(Input.touches[i].phase == TouchPhase.Began && !isJumping)
 			{
 				CalculateJump();
+				break;
 			}
 		}
 	}
@@ -241,6 +245,8 @@ public class Corgi : MonoBehaviour
 	/// </summary>
 	private void Jump()
 	{
+		isJumping = true;
+
 		StartCoroutine(AnimateJumpPosition());
 
 		StartCoroutine(AnimateJumpScale());
@@ -298,6 +304,8 @@ public class Corgi : MonoBehaviour
 		currentRotation = destinationRotation;
 		
 		transform.rotation = currentRotation;
+
+		isJumping = false;
 	}
 		
 	/// <summary>

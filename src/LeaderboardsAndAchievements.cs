@@ -317,9 +317,9 @@ public class LeaderboardsAndAchievements : MonoBehaviour
 			Debug.LogError(errorMessage);
 		}
 		
-		// Uses the flag read in Start. The chain continues only when the stored value was 0 at
-		// launch. Storing 1 makes later launches call Init in Start.
-		if (succeeded && hasScoreDescInitializedEver == 0) 
+		// A tap that signs in always goes on to the board. Storing 1 makes later launches call Init
+		// in Start.
+		if (succeeded) 
 		{
 			// The current score is reported before the board opens. The board opens only from
 			// ReportScoreCallbackShowLeaderboard.
@@ -346,9 +346,9 @@ public class LeaderboardsAndAchievements : MonoBehaviour
 			Debug.LogError(errorMessage);
 		}
 		
-		if (succeeded && hasScoreDescInitializedEver == 0) 
+		if (succeeded) 
 		{
-			// The same flag rule applies. Here the achievements page opens directly, with no score
+			// The same rule applies. Here the achievements page opens directly, with no score
 			// report.
 			PlayerPrefs.SetInt("HasScoreDescInitializedEver", 1);
 			

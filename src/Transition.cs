@@ -32,6 +32,7 @@ public class Transition : MonoBehaviour
     public float rotationOffset;
 
     private Vector3 originalPosition;
+    private Vector3 originalRotation;
 
     public float slideSpeed = 5f;
     public float deadZone = 0.01f;
@@ -48,6 +49,7 @@ public class Transition : MonoBehaviour
     void Awake()
     {
         originalPosition = transform.localPosition;
+        originalRotation = transform.localEulerAngles;
         currentPosition = originalPosition;
         transitionState = TransitionState.Idle;
         timer = 0;
@@ -159,11 +161,11 @@ public class Transition : MonoBehaviour
 
         positionDestinationB = originalPosition;
 
-        currentRotation = transform.localEulerAngles;
+        currentRotation = originalRotation;
 
-        // The current angle is the target here, and only the starting angle is turned by
+        // The home angle is the target here, and only the starting angle is turned by
         // rotationOffset.
-        rotationDestination = transform.localEulerAngles;
+        rotationDestination = originalRotation;
         currentRotation.y += rotationOffset;
     
         transform.localPosition = currentPosition;

@@ -39,9 +39,12 @@ public class GameTests
         Commands.Start();
         Commands.Run("wait 2");
         GameObject start = Play.Find("Start Platform");
+        Play.Until(() => Commands.PlatformUnderChaser() != null);
+        GameObject target = Commands.PlatformUnderChaser().gameObject;
 
-        GameObject target = null;
-        string output = Play.Output(() => target = Play.Hop());
+        // Two fingers land together, and a third taps during the hop: one jump.
+        Touch finger = new Touch { phase = TouchPhase.Began };
+        string output = Play.Output(() => { Host.Frame(finger, finger); Commands.Run("tap"); Commands.Run("wait 0.4"); });
 
         Assert.Equal(1, Score.Instance.ScoreValue);
         Assert.True(Score.Instance.OnesDigit.Digits[1].activeSelf);
@@ -99,6 +102,32 @@ public class GameTests
             }
         }
         Assert.Equal(fromScore.Count, landed.Count);
+
+        // Seeds 5 and 0 roll a quarter left, then a half turn twice, on platform after platform; each
+        // roll, and the turn back on leaving, takes the short way round.
+        CameraRotationPlatform roll = GameObject.FindGameObjectWithTag("Platform").GetComponent<Platform>().CameraRotationPlatform.GetComponent<CameraRotationPlatform>();
+        Corgi corgi = Play.Corgi.GetComponent<Corgi>();
+        Func<float> turned = () =>
+        {
+            float sum = 0f;
+            for (int i = 0; i < 150; i++)
+            {
+                float z = Camera.main.transform.eulerAngles.z;
+                Host.Frame();
+                float step = Camera.main.transform.eulerAngles.z - z;
+                sum += step > 180f ? step - 360f : (step < -180f ? step + 360f : step);
+            }
+            return sum;
+        };
+        foreach (int seed in new[] { 5, 0, 0 })
+        {
+            roll.JumpedOff(corgi);
+            UnityEngine.Random.InitState(seed);
+            roll.JumpedOn(corgi);
+            Assert.Equal(seed == 5 ? 90f : 180f, MathF.Abs(turned()), 1);
+        }
+        roll.JumpedOff(corgi);
+        Assert.Equal(90f, turned(), 1);
     }
 
     [Fact]
@@ -122,14 +151,17 @@ public class GameTests
         Commands.Run("wait 2");
         Play.Hop();
 
-        string output = Play.Output(() => { Play.Die(); Host.Frame(); });
+        // Two fingers miss together: one death.
+        Play.Until(() => Commands.PlatformUnderChaser() == null);
+        Touch finger = new Touch { phase = TouchPhase.Began };
+        string output = Play.Output(() => { Host.Frame(finger, finger); Host.Frame(); });
         Vector3 rig = Play.Find("Camera Rig").transform.position;
         Color flash = Play.Find("Shutter").GetComponent<Renderer>().material.color;
         Assert.InRange(flash.a, 0.5f, 0.99f);
         Assert.Equal(Screen.width, Play.Find("Screenshot").GetComponent<Renderer>().material.mainTexture.width);
         Assert.Equal("Best: 1", Play.Find("Best Score").GetComponent<TextMesh>().text);
         Assert.Equal(1, PlayerPrefs.GetInt("HighScore", 0));
-        Assert.Contains("[scores] High Scores: reported 1", output);
+        Assert.Equal(2, output.Split("[scores] High Scores: reported 1").Length);
         Commands.Run("wait 3");
 
         Assert.True(Play.Corgi.transform.position.y < -20f);
@@ -222,21 +254,26 @@ public class GameTests
     }
 
     /// <summary>
-    /// The panel slides in past its place and back, then out on BroadcastTransitionOut; a pressed
-    /// button dips and returns; ButtonHover bobs once sent StartHovering.
+    /// The panel slides in past its place and back, turned upright from its offset, then out on
+    /// BroadcastTransitionOut; a pressed button dips and returns; ButtonHover bobs once sent
+    /// StartHovering.
     /// </summary>
     [Fact]
     public void ButtonsDipAndHoverAndThePanelSlidesInAndOut()
     {
-        Play.Start();
+        Play.Reset();
+        Commands.Start();
         Transform restart = Play.Find("Restart").transform;
         Transition transition = restart.GetComponent<Transition>();
+        transition.rotationOffset = 90f;
+        Commands.Run("wait 2");
         Play.Die();
         Assert.Equal(Transition.TransitionState.DelayIn, transition.CurrentState);
         float highest = float.MinValue;
         Play.Until(() => { highest = MathF.Max(highest, restart.localPosition.y); return transition.CurrentState == Transition.TransitionState.Idle; });
         Assert.True(highest > -3f + 0.1f);
         Assert.Equal(-3f, restart.localPosition.y);
+        Assert.Equal(Vector3.zero, restart.localEulerAngles);
 
         Transform share = Play.Find("Share").transform;
         Commands.Run("click Share");

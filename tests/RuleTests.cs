@@ -87,7 +87,8 @@ public class RuleTests
 
     /// <summary>
     /// A failed Init stops the chain; a first tap on achievements signs in and opens them; a
-    /// remembered sign-in signs in at Start, and a tap then opens the board without a report.
+    /// remembered sign-in signs in at Start, and a tap then opens the board without a report; signed
+    /// out again, a tap signs in and opens the board or the achievements.
     /// </summary>
     [Fact]
     public void LeaderboardChainOnFailedInitFirstSignInAndRememberedSignIn()
@@ -108,5 +109,11 @@ public class RuleTests
         string page = Play.Output(() => Commands.Run("click Leaderboard"));
         Assert.Contains("[scores page] High Scores: no score", page);
         Assert.DoesNotContain("reported", page);
+
+        // Signed out since Start: a tap signs in again and opens the page.
+        ScoreManager.Reset();
+        Assert.Contains("[scores page] High Scores: 0", Play.Output(() => Commands.Run("click Leaderboard")));
+        ScoreManager.Reset();
+        Assert.Contains("[achievements page]", Play.Output(() => Commands.Run("click Achievements")));
     }
 }

@@ -214,6 +214,7 @@ namespace UnityEngine
         public static int RoundToInt(float f) { return (int)MathF.Round(f, MidpointRounding.ToEven); }
         public static float Clamp01(float f) { return f < 0f ? 0f : (f > 1f ? 1f : f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+        public static float DeltaAngle(float current, float target) { float delta = ((target - current) % 360f + 360f) % 360f; return delta > 180f ? delta - 360f : delta; }
     }
 
     public static class Random
