@@ -114,8 +114,7 @@ public class GameTests
             {
                 float z = Camera.main.transform.eulerAngles.z;
                 Host.Frame();
-                float step = Camera.main.transform.eulerAngles.z - z;
-                sum += step > 180f ? step - 360f : (step < -180f ? step + 360f : step);
+                sum += Mathf.DeltaAngle(z, Camera.main.transform.eulerAngles.z);
             }
             return sum;
         };

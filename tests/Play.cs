@@ -100,7 +100,6 @@ public static class Play
         Transform chaser = GameObject.FindGameObjectWithTag("ChaseObject").transform;
         float before = MathF.Atan2(chaser.localPosition.x, chaser.localPosition.z);
         Host.Frame();
-        float turn = (MathF.Atan2(chaser.localPosition.x, chaser.localPosition.z) - before) * Mathf.Rad2Deg;
-        return turn > 180f ? turn - 360f : (turn < -180f ? turn + 360f : turn);
+        return Mathf.DeltaAngle(before * Mathf.Rad2Deg, MathF.Atan2(chaser.localPosition.x, chaser.localPosition.z) * Mathf.Rad2Deg);
     }
 }
