@@ -33,7 +33,7 @@ public class CameraZoomOut : MonoBehaviour
 	{
 		// Get the camera component.
 
-		cameraComponent = GetComponent<Camera>() as Camera;
+		cameraComponent = GetComponent<Camera>();
 		
 		// The zoom changes orthographicSize, so this camera is expected to be orthographic. A
 		// larger size shows more of the scene.

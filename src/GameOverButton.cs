@@ -20,9 +20,7 @@ public class GameOverButton : MonoBehaviour
     {
         // Resetting to the stored scale first means a press during a running animation restarts
         // from full size.
-        Vector3 scale = defaultScale;
-
-        transform.localScale = scale;
+        transform.localScale = defaultScale;
 
         StartCoroutine(ButtonPressRoutine());
     }

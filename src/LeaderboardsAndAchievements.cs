@@ -412,10 +412,8 @@ public class LeaderboardsAndAchievements : MonoBehaviour
 		}
 		else
 		{
-			string str = "Request Achievements Error: " + errorMessage;
-			
 			// Log that the achievements request wasn't successful
-			Debug.LogError(str);
+			Debug.LogError("Request Achievements Error: " + errorMessage);
 		}
 	}
 
