@@ -19,13 +19,13 @@ public class SideToSidePlatform : Platform {
         base.Start();
         movementState = MovementState.LeftToRight;
 
-        Vector3 platformSapce = destinationPosition;
-        platformSapce.x += movementDistance;
-        reservationSpaceRight = Instantiate(PlatformSpaceReservation, platformSapce, Quaternion.identity) as GameObject;
+        Vector3 reservationSpacePosition = destinationPosition;
+        reservationSpacePosition.x += movementDistance;
+        reservationSpaceRight = Instantiate(PlatformSpaceReservation, reservationSpacePosition, Quaternion.identity) as GameObject;
 
-        platformSapce = destinationPosition;
-        platformSapce.x -= movementDistance;
-        reservationSpaceLeft = Instantiate(PlatformSpaceReservation, platformSapce, Quaternion.identity) as GameObject;
+        reservationSpacePosition = destinationPosition;
+        reservationSpacePosition.x -= movementDistance;
+        reservationSpaceLeft = Instantiate(PlatformSpaceReservation, reservationSpacePosition, Quaternion.identity) as GameObject;
     }
 
     /// <summary>
