@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of scene 1, character select, reached through the characters button.
+/// What scene 1, character select, offers, reached through the characters button.
 /// </summary>
 public class CharacterSelectTests
 {

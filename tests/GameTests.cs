@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of scene 0, the game, each played from the start as the typed commands play it.
+/// What scene 0, the game, offers, each played from the start as the typed commands play it.
 /// </summary>
 public class GameTests
 {
