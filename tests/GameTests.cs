@@ -34,10 +34,7 @@ public class GameTests
     [Fact]
     public void HopLandsOnThePlatformScoresAndMovesTheChainOn()
     {
-        Play.Reset();
-        PlayerPrefs.SetInt("HasScoreDescInitializedEver", 1);
-        Commands.Start();
-        Commands.Run("wait 2");
+        Play.Start("HasScoreDescInitializedEver", 1);
         GameObject start = Play.Find("Start Platform");
         Play.Until(() => Commands.PlatformUnderChaser() != null);
         GameObject target = Commands.PlatformUnderChaser().gameObject;
@@ -144,10 +141,7 @@ public class GameTests
     [Fact]
     public void MissedTapEndsTheRunWithScreenshotFallAndGameOverPanel()
     {
-        Play.Reset();
-        PlayerPrefs.SetInt("HasScoreDescInitializedEver", 1);
-        Commands.Start();
-        Commands.Run("wait 2");
+        Play.Start("HasScoreDescInitializedEver", 1);
         Play.Hop();
 
         // Two fingers miss together: one death.

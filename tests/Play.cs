@@ -28,11 +28,14 @@ public static class Play
     }
 
     /// <summary>
-    /// A clean start of scene 0 with the corgi down and the platforms spawned.
+    /// A clean start of scene 0, with the saved setting pref if one is named, the corgi down and the
+    /// platforms spawned.
     /// </summary>
-    public static void Start()
+    public static void Start(string pref = null, int value = 0)
     {
         Reset();
+        if (pref != null)
+            PlayerPrefs.SetInt(pref, value);
         Commands.Start();
         Commands.Run("wait 2");
     }

@@ -75,10 +75,7 @@ public class RuleTests
     [Fact]
     public void HighScoreKeepsTheBestOnALowerScore()
     {
-        Play.Reset();
-        PlayerPrefs.SetInt("HighScore", 5);
-        Commands.Start();
-        Commands.Run("wait 2");
+        Play.Start("HighScore", 5);
         Play.Die();
 
         Assert.Equal("Best: 5", Play.Find("Best Score").GetComponent<TextMesh>().text);
