@@ -120,8 +120,9 @@ public static class Scenes
                 items[i].AddComponent<GameOverButton>();
         }
         items[0].AddComponent<RestartButton>();
-        items[0].AddComponent<ButtonHover>().Speed = 4f;
-        items[0].GetComponent<ButtonHover>().HeightOffset = 0.2f;
+        ButtonHover hover = items[0].AddComponent<ButtonHover>();
+        hover.Speed = 4f;
+        hover.HeightOffset = 0.2f;
         items[1].AddComponent<ShareButton>();
         items[2].AddComponent<LeaderboardButton>();
         items[3].AddComponent<AchievementsButton>();
@@ -173,8 +174,8 @@ public static class Scenes
             platform.SpeedUpPlatform = platforms[6].gameObject;
             platform.CameraRotationPlatform = platforms[7].gameObject;
             platform.PlatformSpaceReservation = reservation;
-            if (platform is DefaultPlatform)
-                ((DefaultPlatform)platform).Coin = coin;
+            if (platform is DefaultPlatform defaultPlatform)
+                defaultPlatform.Coin = coin;
             if (platform != platforms[0])
                 Host.Prefab(platform.gameObject);
         }
